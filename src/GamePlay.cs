@@ -44,6 +44,13 @@ public class GamePlay : MonoBehaviour
 
     }
 
+    // Keeps the car's pose; Start calls it 5 seconds in, then every 15.
+    void GetPlayerPosition()
+    {
+        tempPos = Player.position;
+        tempRot = Player.rotation;
+    }
+
     public void btnPause()
     {
 

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -36,5 +38,31 @@ public class GameTests
         Assert.False(ADManager.Instance.bannerShown);
         screen.Frame();
         Assert.Equal("1234", screen["Runs"].GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void J6_LevelPlacesTheChosenCarAndSamplesItsPose()
+    {
+        CarController.CarSelected = 2;
+        LevelController.LevelLoaded = 1;
+        Time.timeScale = 0.5f;
+        Screen screen = Screen.Open("Levels");
+        Assert.Equal(new[] { "Level2" }, Enumerable.Range(1, 40).Select(i => "Level" + i).Where(name => Shown(screen, name)));
+        GamePlay play = screen["GamePlay"].GetComponent<GamePlay>();
+        Transform car = play.Cars[2].transform;
+        Assert.Equal("Player", car.gameObject.name);
+        Assert.Equal(new Vector3(10, 1, 0), car.position);
+        Assert.Equal(0.7071f, car.rotation.y, 3);
+        Assert.Equal(0.7071f, car.rotation.w, 3);
+        Assert.True(ADManager.Instance.bannerShown);
+        Assert.Contains("ads: interstitial dropped", output.ToString());
+        Assert.Equal(1f, Time.timeScale);
+
+        FieldInfo sample = typeof(GamePlay).GetField("tempPos", BindingFlags.Instance | BindingFlags.NonPublic);
+        screen.Run("wait 5");
+        Assert.Equal(new Vector3(10, 1, 0), sample.GetValue(play));
+        car.position = new Vector3(7, 1, 3);
+        screen.Run("wait 15");
+        Assert.Equal(new Vector3(7, 1, 3), sample.GetValue(play));
     }
 }
