@@ -43,7 +43,7 @@ public class Screen
         if (words[0] == "touch")
             return Touch(words[1]);
         if (words[0] == "wait")
-            Time.Advance(float.Parse(words[1], CultureInfo.InvariantCulture));
+            Time.Advance(double.Parse(words[1], CultureInfo.InvariantCulture));
         else if (words[0] == "reset")
             new GameObject("History").AddComponent<DeleHistory>().gameObject.SendMessage("Start");
         else if (panels.TryGetValue(words[0], out string panel) && !this[panel].activeInHierarchy)

@@ -62,8 +62,7 @@ public class LevelComplete : MonoBehaviour
             // level leaves progress unchanged.
             if (LevelController.LevelLoaded == PlayerPrefs.GetInt("UnlockLevel"))
             {
-                LevelController.LevelLoaded++;
-                PlayerPrefs.SetInt("UnlockLevel", LevelController.LevelLoaded);
+                PlayerPrefs.SetInt("UnlockLevel", LevelController.LevelLoaded + 1);
             }
             // LevelLoaded then points at the next level for btnNext.
             LevelController.LevelLoaded++;

@@ -197,10 +197,10 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1f;
-        public static float time;
-        static readonly List<(float due, MonoBehaviour owner, Action action)> queue = new List<(float, MonoBehaviour, Action)>();
+        static double now;
+        static readonly List<(double due, MonoBehaviour owner, Action action)> queue = new List<(double, MonoBehaviour, Action)>();
 
-        internal static void Schedule(MonoBehaviour owner, float delay, Action action) => queue.Add((time + delay, owner, action));
+        internal static void Schedule(MonoBehaviour owner, float delay, Action action) => queue.Add((now + delay, owner, action));
 
         internal static void Resume(MonoBehaviour owner, IEnumerator routine)
         {
@@ -209,21 +209,21 @@ namespace UnityEngine
         }
 
         /// <summary>Runs the clock for that many real seconds; what falls due on the scaled clock runs in order.</summary>
-        public static void Advance(float realSeconds)
+        public static void Advance(double realSeconds)
         {
             while (timeScale > 0 && queue.Count > 0)
             {
                 var next = queue.OrderBy(e => e.due).First();
-                float needed = Math.Max(0, (next.due - time) / timeScale);
+                double needed = Math.Max(0, (next.due - now) / timeScale);
                 if (needed > realSeconds)
                     break;
                 realSeconds -= needed;
-                time = Math.Max(time, next.due);
+                now = Math.Max(now, next.due);
                 queue.Remove(next);
                 if (next.owner.gameObject.activeInHierarchy)
                     next.action();
             }
-            time += realSeconds * timeScale;
+            now += realSeconds * timeScale;
         }
     }
 }

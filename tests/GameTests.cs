@@ -65,4 +65,40 @@ public class GameTests
         screen.Run("wait 15");
         Assert.Equal(new Vector3(7, 1, 3), sample.GetValue(play));
     }
+
+    static int Count(string text, string line) => text.Split(line).Length - 1;
+
+    [Fact]
+    public void J11_FinishingTheHighestLevelUnlocksAndPointsAtTheNextOnce()
+    {
+        Screen screen = Screen.Open("Levels");
+        screen.Run("touch Finish");
+        Assert.True(Shown(screen, "VfxStarsThin") && !Shown(screen, "LcPanel"));
+        Assert.False(screen["Camera"].GetComponent<RCC_Camera>().enabled || LevelFailed.timeflag);
+        Assert.Equal(0.5f, Time.timeScale);
+        screen.Run("wait 2");
+        Assert.True(screen["Player"].GetComponent<Rigidbody>().isKinematic && Shown(screen, "LcPanel") && Shown(screen, "ReviewPanel"));
+        Assert.Equal((1, 1), (PlayerPrefs.GetInt("UnlockLevel"), LevelController.LevelLoaded));
+        screen.Run("touch Finish");
+        screen.Run("wait 2");
+        Assert.Equal((1, 1), (PlayerPrefs.GetInt("UnlockLevel"), LevelController.LevelLoaded));
+        Assert.Equal(1, Count(output.ToString(), "ads: level cleared"));
+    }
+
+    [Fact]
+    public void J11_ReplayingAnOlderLevelLeavesProgressAndTheLastLevelShowsComingSoon()
+    {
+        PlayerPrefs.SetInt("UnlockLevel", 5);
+        LevelController.LevelLoaded = 1;
+        Screen screen = Screen.Open("Levels");
+        screen.Run("touch Finish");
+        screen.Run("wait 2");
+        Assert.Equal((5, 2), (PlayerPrefs.GetInt("UnlockLevel"), LevelController.LevelLoaded));
+        Assert.False(Shown(screen, "ReviewPanel") || Shown(screen, "ComingSoonLevel"));
+
+        LevelController.LevelLoaded = 39;
+        screen = Screen.Open("Levels");
+        screen.Run("touch Finish");
+        Assert.True(Shown(screen, "ComingSoonLevel"));
+    }
 }
