@@ -101,4 +101,161 @@ public class GameTests
         screen.Run("touch Finish");
         Assert.True(Shown(screen, "ComingSoonLevel"));
     }
+
+    [Fact]
+    public void J2_LockedCarShowsLockBuyAndItsPriceUntilItsKeyHoldsItsValue()
+    {
+        Screen screen = Screen.Open("Vehicles");
+        screen.Run("LoadRed");
+        Assert.True(Shown(screen, "C_3") && Shown(screen, "LockImg") && Shown(screen, "btnBuyVehicle") && Shown(screen, "P3"));
+        Assert.False(Shown(screen, "C_1") || Shown(screen, "btnNextPlay"));
+        Assert.Equal(2, CarController.CarSelected);
+        PlayerPrefs.SetInt("unlockk", 1);
+        screen.Run("LoadRed");
+        Assert.True(Shown(screen, "LockImg"));
+        PlayerPrefs.SetInt("unlockk", 2);
+        screen.Run("LoadRed");
+        Assert.True(Shown(screen, "btnNextPlay"));
+        Assert.False(Shown(screen, "LockImg") || Shown(screen, "btnBuyVehicle") || Shown(screen, "P3"));
+    }
+
+    [Fact]
+    public void J3_BuyingTakesThePriceOnlyWhenThePointsCoverIt()
+    {
+        PlayerPrefs.SetInt("TotalScore", 3500);
+        Screen screen = Screen.Open("Vehicles");
+        screen.Run("LoadArmy");
+        screen.Run("btnBuy");
+        Assert.Equal((500, 3), (PlayerPrefs.GetInt("TotalScore"), PlayerPrefs.GetInt("unlock1")));
+        Assert.False(Shown(screen, "LockImg") || Shown(screen, "btnBuyVehicle") || Shown(screen, "P4"));
+        Assert.True(Shown(screen, "btnNextPlay"));
+        screen.Run("LoadGreen");
+        screen.Run("LoadArmy");
+        Assert.True(Shown(screen, "btnNextPlay"));
+
+        PlayerPrefs.DeleteAll();
+        PlayerPrefs.SetInt("TotalScore", 2999);
+        screen.Run("LoadArmy");
+        screen.Run("btnBuy");
+        Assert.Equal((2999, 0), (PlayerPrefs.GetInt("TotalScore"), PlayerPrefs.GetInt("unlock1")));
+        Assert.True(Shown(screen, "LockImg") && Shown(screen, "P4"));
+        screen.Run("LoadGreen");
+        screen["CarController"].GetComponent<CarController>().btnBuy();
+        Assert.Equal(2999, PlayerPrefs.GetInt("TotalScore"));
+    }
+
+    [Fact]
+    public void J4_VideoPaysOnlyWhenWatched()
+    {
+        Screen screen = Screen.Open("Vehicles");
+        screen.Run("btnWatchVideo");
+        Assert.Equal(0, PlayerPrefs.GetInt("TotalScore"));
+        ADManager.Instance.videoWatched = true;
+        screen.Run("btnWatchVideo");
+        Assert.Equal(1000, PlayerPrefs.GetInt("TotalScore"));
+    }
+
+    [Fact]
+    public void J5_ButtonsOpenTheLevelsAndHomeScreens()
+    {
+        Screen screen = Screen.Open("Vehicles");
+        screen.Run("LoadRed");
+        Assert.NotNull(screen.Run("btnNext"));
+        Assert.Equal("Vehicles", screen.Frame().Name);
+        screen.Run("btnBack");
+        Assert.Equal("Home", Application.levelToLoad);
+        screen = screen.Frame();
+        Assert.Equal("Vehicles", screen.Name);
+        Assert.Null(screen.Run("btnNext"));
+        screen = screen.Frame();
+        Assert.Equal("Levels", screen.Name);
+        screen.Run("touch Finish");
+        screen.Run("wait 2");
+        screen.Run("btnHome");
+        Assert.Equal("Home", Application.levelToLoad);
+        Assert.Equal("Vehicles", screen.Frame().Name);
+    }
+
+    [Fact]
+    public void J7_PauseFreezesTheCarAndResumeUndoesIt()
+    {
+        Screen screen = Screen.Open("Levels");
+        Rigidbody body = screen["Player"].GetComponent<Rigidbody>();
+        screen.Run("btnPause");
+        Assert.True(body.isKinematic && Shown(screen, "PPanel") && !LevelFailed.timeflag);
+        Assert.Contains("ads: game paused", output.ToString());
+        screen.Run("btnResume");
+        Assert.False(body.isKinematic || Shown(screen, "PPanel") || !LevelFailed.timeflag);
+    }
+
+    [Fact]
+    public void J8_EachCoinCountsOnce()
+    {
+        PlayerPrefs.SetInt("TotalScore", 20);
+        Screen screen = Screen.Open("Levels");
+        foreach (string coin in new[] { "Coin1", "Coin2" })
+        {
+            screen.Run("touch " + coin);
+            Assert.False(screen[coin].GetComponent<BoxCollider>().enabled || screen[coin].GetComponent<MeshRenderer>().enabled);
+            Assert.True(Shown(screen, coin + "Effect"));
+        }
+        screen.Run("touch Coin1");
+        screen.Run("touch GateTrigger");
+        Assert.Equal(120, PlayerPrefs.GetInt("TotalScore"));
+        Assert.Equal("120", screen["HighScore"].GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void J9_GatesOpenOnlyAtTheGateTrigger()
+    {
+        Screen screen = Screen.Open("Levels");
+        Animator[] gates = new[] { "animt1", "anim2", "anim3", "anim4" }.Select(name => screen[name].GetComponent<Animator>()).ToArray();
+        screen.Run("touch Finish");
+        Assert.All(gates, gate => Assert.False(gate.enabled));
+        screen.Run("touch GateTrigger");
+        Assert.All(gates, gate => Assert.True(gate.enabled));
+    }
+
+    [Fact]
+    public void J10_OnlyThePlayerBreaksTheCrate()
+    {
+        Screen screen = Screen.Open("Levels");
+        Transform crate = screen["Crate"].transform;
+        screen["Player"].tag = "Untagged";
+        screen.Run("touch Crate");
+        Assert.NotNull(GameObject.Find("Crate"));
+        screen["Player"].tag = "Player";
+        screen.Run("touch Crate");
+        Assert.Null(screen["Crate"]);
+        Transform broken = GameObject.Find("CrateBroken(Clone)").transform;
+        Assert.Equal((crate.position, crate.rotation), (broken.position, broken.rotation));
+    }
+
+    [Fact]
+    public void J12_ReviewAndComingSoonPanels()
+    {
+        LevelController.LevelLoaded = 39;
+        Screen screen = Screen.Open("Levels");
+        screen.Run("touch Finish");
+        screen.Run("wait 2");
+        Assert.True(Shown(screen, "ReviewPanel") && Shown(screen, "ComingSoonLevel"));
+        screen.Run("btnYesREview");
+        Assert.Contains("ads: rating page opened", output.ToString());
+        screen.Run("btnLater");
+        screen.Run("btnClsoeCominSoonPanel");
+        Assert.False(Shown(screen, "ReviewPanel") || Shown(screen, "ComingSoonLevel"));
+    }
+
+    [Fact]
+    public void J13_ResetWipesPointsAndLocksBoughtCars()
+    {
+        PlayerPrefs.SetInt("TotalScore", 900);
+        PlayerPrefs.SetInt("unlockk", 2);
+        Screen screen = Screen.Open("Vehicles");
+        screen.Run("reset");
+        screen.Run("LoadRed");
+        screen.Frame();
+        Assert.Equal("0", screen["Runs"].GetComponent<Text>().text);
+        Assert.True(Shown(screen, "LockImg"));
+    }
 }
