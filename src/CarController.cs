@@ -30,7 +30,7 @@ public class CarController : MonoBehaviour
     /// Index of the car on display (0..5). btnBuy uses it to pick the price and the unlock key to
     /// write.
     /// </summary>
-    int counter1;
+    int carOnDisplay;
     // Use this for initialization
     void Start()
     {
@@ -69,7 +69,7 @@ public class CarController : MonoBehaviour
     public void LoadGreen()
     {
         // The first car has no unlock key and no price, so it is always playable.
-        counter1 = 0;
+        carOnDisplay = 0;
         C_1.gameObject.SetActive(true);
         C_2.gameObject.SetActive(false);
         C_3.gameObject.SetActive(false);
@@ -91,7 +91,7 @@ public class CarController : MonoBehaviour
 
     public void LoadLightG()
     {
-        counter1 = 1;
+        carOnDisplay = 1;
         C_1.gameObject.SetActive(false);
         C_2.gameObject.SetActive(true);
         C_3.gameObject.SetActive(false);
@@ -137,7 +137,7 @@ public class CarController : MonoBehaviour
 
     public void LoadRed()
     {
-        counter1 = 2;
+        carOnDisplay = 2;
         C_1.gameObject.SetActive(false);
         C_2.gameObject.SetActive(false);
         C_3.gameObject.SetActive(true);
@@ -177,7 +177,7 @@ public class CarController : MonoBehaviour
 
     public void LoadArmy()
     {
-        counter1 = 3;
+        carOnDisplay = 3;
         C_1.gameObject.SetActive(false);
         C_2.gameObject.SetActive(false);
         C_3.gameObject.SetActive(false);
@@ -216,7 +216,7 @@ public class CarController : MonoBehaviour
 
     public void LoadBlue()
     {
-        counter1 = 4;
+        carOnDisplay = 4;
         C_1.gameObject.SetActive(false);
         C_2.gameObject.SetActive(false);
         C_3.gameObject.SetActive(false);
@@ -256,7 +256,7 @@ public class CarController : MonoBehaviour
 
     public void LoadPurple()
     {
-        counter1 = 5;
+        carOnDisplay = 5;
         C_1.gameObject.SetActive(false);
         C_2.gameObject.SetActive(false);
         C_3.gameObject.SetActive(false);
@@ -312,13 +312,13 @@ public class CarController : MonoBehaviour
     public void btnBuy()
     {
         // The first car is free, so buying it changes nothing.
-        if (counter1 == 0)
+        if (carOnDisplay == 0)
         {
 
 
         }
 
-        else if (counter1 == 1)
+        else if (carOnDisplay == 1)
         {
             if (PlayerPrefs.GetInt("TotalScore") >= 1000)
             {
@@ -333,7 +333,7 @@ public class CarController : MonoBehaviour
             }
         }
         
-        else if (counter1 == 2)
+        else if (carOnDisplay == 2)
         {
             if (PlayerPrefs.GetInt("TotalScore") >= 2000)
             {
@@ -345,7 +345,7 @@ public class CarController : MonoBehaviour
                 PlayerPrefs.SetInt("unlockk", 2);
             }
         }
-        else if (counter1 == 3)
+        else if (carOnDisplay == 3)
         {
             if (PlayerPrefs.GetInt("TotalScore") >= 3000)
             {
@@ -357,7 +357,7 @@ public class CarController : MonoBehaviour
                 PlayerPrefs.SetInt("unlock1", 3);
             }
         }
-        else if (counter1 == 4)
+        else if (carOnDisplay == 4)
         {
             if (PlayerPrefs.GetInt("TotalScore") >= 4000)
             {
@@ -369,7 +369,7 @@ public class CarController : MonoBehaviour
                 PlayerPrefs.SetInt("unlock4", 4);
             }
         }
-        else if (counter1 == 5)
+        else if (carOnDisplay == 5)
         {
             if (PlayerPrefs.GetInt("TotalScore") >= 5000)
             {
