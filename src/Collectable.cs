@@ -7,14 +7,13 @@ using UnityEngine.UI;
 /// </summary>
 public class Collectable : MonoBehaviour
 {
-    GameObject prtcl;
+    GameObject vfx;
     public Text HighScore;
     public static int Score;
     // Use this for initialization
     void Start()
     {
-        
-           prtcl = GameObject.Find("Vfx");
+        vfx = GameObject.Find("Vfx");
         HighScore.text = PlayerPrefs.GetInt("TotalScore").ToString();
         Score = PlayerPrefs.GetInt("TotalScore");
 
