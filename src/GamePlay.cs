@@ -16,8 +16,7 @@ public class GamePlay : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        
-            ADManager.Instance.DestroyInterstitial();
+        ADManager.Instance.DestroyInterstitial();
         ADManager.Instance.ShowBanner();
         // This replaces the Transform Awake assigned with the object named "Player".
         Player = GameObject.Find("Player").transform;
