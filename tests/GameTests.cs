@@ -26,7 +26,7 @@ public class GameTests
     static bool Shown(Screen screen, string name) => screen[name].activeInHierarchy;
 
     [Fact]
-    public void J1_VehicleScreenOpensOnTheFreeFirstCar()
+    public void VehicleScreenOpensOnTheFreeFirstCar()
     {
         PlayerPrefs.SetInt("TotalScore", 1234);
         ADManager.Instance.ShowBanner();
@@ -41,7 +41,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J6_LevelPlacesTheChosenCarAndSamplesItsPose()
+    public void LevelPlacesTheChosenCarAndSamplesItsPose()
     {
         CarController.CarSelected = 2;
         LevelController.LevelLoaded = 1;
@@ -69,7 +69,7 @@ public class GameTests
     static int Count(string text, string line) => text.Split(line).Length - 1;
 
     [Fact]
-    public void J11_FinishingTheHighestLevelUnlocksAndPointsAtTheNextOnce()
+    public void FinishingTheHighestLevelUnlocksAndPointsAtTheNextOnce()
     {
         Screen screen = Screen.Open("Levels");
         screen.Run("touch Finish");
@@ -86,7 +86,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J11_ReplayingAnOlderLevelLeavesProgressAndTheLastLevelShowsComingSoon()
+    public void ReplayingAnOlderLevelLeavesProgressAndTheLastLevelShowsComingSoon()
     {
         PlayerPrefs.SetInt("UnlockLevel", 5);
         LevelController.LevelLoaded = 1;
@@ -103,7 +103,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J2_LockedCarShowsLockBuyAndItsPriceUntilItsKeyHoldsItsValue()
+    public void LockedCarShowsLockBuyAndItsPriceUntilItsKeyHoldsItsValue()
     {
         Screen screen = Screen.Open("Vehicles");
         screen.Run("LoadRed");
@@ -120,7 +120,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J3_BuyingTakesThePriceOnlyWhenThePointsCoverIt()
+    public void BuyingTakesThePriceOnlyWhenThePointsCoverIt()
     {
         PlayerPrefs.SetInt("TotalScore", 3500);
         Screen screen = Screen.Open("Vehicles");
@@ -145,7 +145,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J4_VideoPaysOnlyWhenWatched()
+    public void VideoPaysOnlyWhenWatched()
     {
         Screen screen = Screen.Open("Vehicles");
         screen.Run("btnWatchVideo");
@@ -156,7 +156,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J5_ButtonsOpenTheLevelsAndHomeScreens()
+    public void ButtonsOpenTheLevelsAndHomeScreens()
     {
         Screen screen = Screen.Open("Vehicles");
         screen.Run("LoadRed");
@@ -177,7 +177,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J7_PauseFreezesTheCarAndResumeUndoesIt()
+    public void PauseFreezesTheCarAndResumeUndoesIt()
     {
         Screen screen = Screen.Open("Levels");
         Rigidbody body = screen["Player"].GetComponent<Rigidbody>();
@@ -189,7 +189,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J8_EachCoinCountsOnce()
+    public void EachCoinCountsOnce()
     {
         PlayerPrefs.SetInt("TotalScore", 20);
         Screen screen = Screen.Open("Levels");
@@ -206,7 +206,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J9_GatesOpenOnlyAtTheGateTrigger()
+    public void GatesOpenOnlyAtTheGateTrigger()
     {
         Screen screen = Screen.Open("Levels");
         Animator[] gates = new[] { "animt1", "anim2", "anim3", "anim4" }.Select(name => screen[name].GetComponent<Animator>()).ToArray();
@@ -217,7 +217,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J10_OnlyThePlayerBreaksTheCrate()
+    public void OnlyThePlayerBreaksTheCrate()
     {
         Screen screen = Screen.Open("Levels");
         Transform crate = screen["Crate"].transform;
@@ -232,7 +232,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J12_ReviewAndComingSoonPanels()
+    public void ReviewAndComingSoonPanels()
     {
         LevelController.LevelLoaded = 39;
         Screen screen = Screen.Open("Levels");
@@ -247,7 +247,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J13_ResetWipesPointsAndLocksBoughtCars()
+    public void ResetWipesPointsAndLocksBoughtCars()
     {
         PlayerPrefs.SetInt("TotalScore", 900);
         PlayerPrefs.SetInt("unlockk", 2);
